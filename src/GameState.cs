@@ -1,0 +1,8 @@
+namespace mmp1;
+
+public enum GameState
+{
+    Running,
+    GameOver,
+    Victory
+}
