@@ -1,6 +1,8 @@
+using System.Reflection;
 using mmp1;
 using SFML.Graphics;
 using SFML.System;
+using SFML.Window;
 
 // The game keeps its state in statics and singletons: one test at a time
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -45,6 +47,38 @@ public class World
         PhysX.Initialize(Map, Player, ActiveTiles, Hud, new[] { 115, 116, 117, 118, 119, 120, 134, 135, 136, 137, 138, 139 },
             () => Deaths++);
         PhysX.SetVisibleArea(new View { Size = new Vector2f(1080, 720), Center = new Vector2f(540, 576) });
+    }
+
+    // One frame as Game.Update runs it, with the view on the player inside the level
+    public void Step(float deltaTime = 1 / 60f)
+    {
+        float centerX = Math.Clamp(Player.Position.X, 540, Bounds.RightBound - 540);
+        PhysX.SetVisibleArea(new View { Size = new Vector2f(1080, 720), Center = new Vector2f(centerX, 576) });
+        Map.Update(deltaTime);
+        Player.Update(deltaTime);
+        PhysX.HandleCollision();
+        InputManager.Instance.Update(deltaTime);
+    }
+
+    public void Run(float seconds)
+    {
+        for (float t = 0; t < seconds; t += 1 / 60f)
+        {
+            Step();
+        }
+    }
+
+    // A key as the window's KeyPressed and KeyReleased events hand it to the InputManager
+    public static void Key(Keyboard.Key key, bool pressed)
+    {
+        typeof(InputManager).GetMethod(pressed ? "OnKeyPressed" : "OnKeyReleased", BindingFlags.NonPublic | BindingFlags.Instance)!
+            .Invoke(InputManager.Instance, new object?[] { null, new KeyEventArgs(key) });
+    }
+
+    // What one of the hud's texts shows
+    public string Shown(string text)
+    {
+        return ((Text)typeof(Hud).GetField(text, BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(Hud)!).DisplayedString;
     }
 
     // The level tile at a column and row of Level.csv
