@@ -136,7 +136,7 @@ namespace mmp1
         {
             if(timer < 0)
             {
-                state = GameState.GameOver;
+                Death();
             }
             if (state == GameState.GameOver)
             {

@@ -64,6 +64,7 @@ namespace mmp1
             endingDisplayText.Scale = new Vector2f(1.0f / OVERSAMPLING_RATE, 1.0f / OVERSAMPLING_RATE);
 
 
+            coinCount = 0;
             coinText = new();
             coinText.Font = assets.Fonts[AssetsEnum.Arial];
             coinText.FillColor = Color.Black;
@@ -136,6 +137,10 @@ namespace mmp1
         public void DisplayEndingText()
         {
             endingDisplayText.Position = new Vector2f(scoreText.GetGlobalBounds().Left + endingDisplayText.GetGlobalBounds().Width / 2, scoreText.Position.Y);
+            if (endingString != null) //already shown, and SaveScore has made the score the highscore since
+            {
+                return;
+            }
             endingString = "Thank You For Playing!" + "\n";
             if (score >= highscore)
             {
