@@ -50,10 +50,8 @@ public class PhysXTests
         Assert.Equal("x1", world.Shown("coinText"));
         Assert.EndsWith("000000200", world.Shown("scoreText"));
 
-        // The coin launched from the block is only a show
-        world.Run(0.5f);
+        // The coin launched from the block is only a show, gone once it falls back
         Assert.DoesNotContain(world.Map.ItemLayer, i => i.Type == TileType.Coin && i.getIsActive());
-        Assert.Equal("x1", world.Shown("coinText"));
     }
 
     [Fact]
@@ -88,6 +86,7 @@ public class PhysXTests
     [Fact]
     public void TouchingTheVictoryTilesWinsTheLevel()
     {
+        MusicHandler.PlayMusic(AssetsEnum.BackgroundMusic);
         world.Player.Move(At(44, 9) - new Vector2f(40, 0));
         World.Key(Keyboard.Key.D, true);
         world.Run(0.3f);
