@@ -24,7 +24,6 @@ namespace SFML.Window
         // CSFML's sfKeyCode values
         public enum Key
         {
-            Unknown = -1,
             A = 0,
             D = 3,
             S = 18,
@@ -48,7 +47,7 @@ namespace SFML.Window
     {
         private const string LIB = "libcsfml-window.so.2.5";
 
-        public enum Axis { X, Y, Z, R, U, V, PovX, PovY }
+        public enum Axis { X, Y }
 
         public static void Update() => sfJoystick_update();
         public static float GetAxisPosition(uint joystick, Axis axis) => sfJoystick_getAxisPosition(joystick, axis);
