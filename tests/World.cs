@@ -35,10 +35,10 @@ public class World
         assets.LoadFont(AssetsEnum.Arial, "./Assets/ArialTh.ttf");
     }
 
-    public World(string level = "Level1")
+    public World()
     {
         Game.state = GameState.Running;
-        Map.loadLevel(level);
+        Map.loadLevel("Level1");
         Player = new Player(new Vector2f(300, 205));
         Hud = new Hud();
         Map.Initialize();
@@ -46,14 +46,20 @@ public class World
         Hud.Initialize();
         PhysX.Initialize(Map, Player, ActiveTiles, Hud, new[] { 115, 116, 117, 118, 119, 120, 134, 135, 136, 137, 138, 139 },
             () => Deaths++);
-        PhysX.SetVisibleArea(new View { Size = new Vector2f(1080, 720), Center = new Vector2f(540, 576) });
+        ViewPlayer();
     }
 
-    // One frame as Game.Update runs it, with the view on the player inside the level
-    public void Step(float deltaTime = 1 / 60f)
+    // The view on the player inside the level, as Game.Update keeps it
+    private void ViewPlayer()
     {
         float centerX = Math.Clamp(Player.Position.X, 540, Bounds.RightBound - 540);
         PhysX.SetVisibleArea(new View { Size = new Vector2f(1080, 720), Center = new Vector2f(centerX, 576) });
+    }
+
+    // One frame as Game.Update runs it
+    public void Step(float deltaTime = 1 / 60f)
+    {
+        ViewPlayer();
         Map.Update(deltaTime);
         Player.Update(deltaTime);
         PhysX.HandleCollision();
