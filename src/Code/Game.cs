@@ -52,7 +52,7 @@ namespace mmp1
             window = new RenderWindow(videoMode, title);
             window.Closed += OnWindowClose;
             Image icon = new Image("./Assets/Icon.png");
-            window.SetIcon((uint)icon.Size.X, (uint)icon.Size.Y, icon.Pixels);
+            window.SetIcon(icon.Size.X, icon.Size.Y, icon.Pixels);
             window.SetVerticalSyncEnabled(true);
         }
         /// <summary>
@@ -119,12 +119,11 @@ namespace mmp1
         /// <summary>
         /// handles Gameover. Restarts the Level as long as the Gameover Sound is not stopped
         /// </summary>
-        private void HandleGamOverTransition()
+        private void HandleGameOverTransition()
         {
             if (assets.Sounds[AssetsEnum.GameOver].Status != SoundStatus.Stopped)
             {
                 GameOver();
-                return;
             }
         }
 
@@ -140,7 +139,7 @@ namespace mmp1
             }
             if (state == GameState.GameOver)
             {
-                HandleGamOverTransition();
+                HandleGameOverTransition();
                 return;
             }
             if (state == GameState.Victory)
@@ -204,7 +203,7 @@ namespace mmp1
             gameObjects.Clear();
 
             map = new TileMap(TILESET_WIDTH);
-            map.loadLevel(("Level" + currentLevel));
+            map.loadLevel("Level" + currentLevel);
             gameObjects.Add(map);
 
             player = new Player(startPosition);
@@ -263,7 +262,7 @@ namespace mmp1
             LevelTimer = LevelEndTimer;
             hud.SetTime((int)timer);
 
-            map.loadLevel(("Level" + currentLevel.ToString()));
+            map.loadLevel("Level" + currentLevel);
             player.MoveToStart();
 
             PhysX.Initialize(map, player, activeTiles, hud, victoryTiles, Death);
@@ -289,7 +288,6 @@ namespace mmp1
         private void DisplayEnd()
         {
             hud.DisplayEndingText();
-            return;
         }
 
         /// <summary>

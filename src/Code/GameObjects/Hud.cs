@@ -159,7 +159,6 @@ namespace mmp1
             SaveScore();
 
             endingDisplayText.DisplayedString = endingString;
-            return;
         }
         /// <summary>
         /// centers all texts onscreen according to view
