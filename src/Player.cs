@@ -91,7 +91,7 @@ public class Player : Collidable
     public override void Initialize()
     {
         // Start Position
-        startPosition = new Vector2f(startPosition.X, Bounds.UpperBound + Bounds.LowerBound + 240);
+        startPosition = new Vector2f(startPosition.X, Bounds.UpperBound + Bounds.LowerBound + TileMap.FLOOR_OFFSET);
 
         // Sprite
         sprite = new Sprite(assets.Textures[AssetsEnum.PlayerSmall]);
@@ -202,7 +202,7 @@ public class Player : Collidable
 
     private void HandleAnimation(float deltaTime)
     {
-        animationTime += deltaTime * 3;
+        animationTime += deltaTime * ANIMATION_SPEED;
         if (!IsGrounded && GetInputRight())
         {
             currentAnimation = AnimationType.JumpRight;
@@ -261,7 +261,7 @@ public class Player : Collidable
             Move(Position + new Vector2f(victoryMoveIncrement, 0) * deltaTime);
             victoryMoveRight -= victoryMoveIncrement * deltaTime;
         }
-        else if (Position.Y < Bounds.UpperBound + Bounds.LowerBound + 240)
+        else if (Position.Y < Bounds.UpperBound + Bounds.LowerBound + TileMap.FLOOR_OFFSET)
         {
             SetAnimation(AnimationType.IdleLeft);
             Move(Position + new Vector2f(0, victoryMoveIncrement) * deltaTime);

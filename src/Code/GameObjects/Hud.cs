@@ -32,7 +32,7 @@ namespace mmp1
         {
             highscore= Convert.ToInt32(HighscoreParser.GetHighscore());
             coinSprite = new Sprite(assets.Textures[AssetsEnum.TileMap]);
-            coinSprite.TextureRect = new IntRect(16, 80, 16, 16);
+            coinSprite.TextureRect = new IntRect(TileMap.TILESET_TILE_SIZE, TILESET_COIN_POSITION * TileMap.TILESET_TILE_SIZE, TileMap.TILESET_TILE_SIZE, TileMap.TILESET_TILE_SIZE);
             coinSprite.Scale *= COIN_SCALE;
         }
         /// <summary>
