@@ -3,7 +3,7 @@ using SFML.System;
 
 namespace mmp1;
 
-// Tildes are the smallest structure of a level and have different types.
+// Tiles are the smallest structure of a level and have different types.
 // The type determines texture and interactions of the tile.
 //
 // Variables:   position, texture
@@ -45,7 +45,7 @@ public class Tile : Collidable
         TileSize = tilesize;
         this.tileSetTileSize = tileSetTileSize;
 
-        // Depending on TID tile has different content which is hardcoded in the first stage
+        // Depending on TID tile has different content which is hardcoded
         Content = Content.None;
 
         // Create tile sprite

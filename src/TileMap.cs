@@ -32,7 +32,6 @@ public class TileMap : GameObject
     private int tempMushroomCounter;
     private readonly List<Mushroom> tempMushroomSprites = new();
 
-    // First stage style
     public const int FLOOR_OFFSET = 240;
 
     public TileMap(int tileSetWidth)
@@ -128,7 +127,7 @@ public class TileMap : GameObject
             }
         }
 
-        string[] prevHorizontal = new string[lvl[0].Length];
+        string[] belowHorizontal = new string[lvl[0].Length];
         // Go through every level unit
         for (int y = 0; y < lvl.Length; y++)
         {
@@ -136,7 +135,7 @@ public class TileMap : GameObject
             string[] itemHorizontal = itm[y].Split(",");
             if (y + 1 < lvl.Length)
             {
-                prevHorizontal = lvl[y + 1].Split(",");
+                belowHorizontal = lvl[y + 1].Split(",");
             }
 
             for (int x = 0; x < levelHorizontal.Length; x++)
@@ -144,8 +143,8 @@ public class TileMap : GameObject
                 if (levelHorizontal[x] != "-1")
                 {
                     Content content = (Content)Convert.ToInt32(itemHorizontal[x]);
-                    string prev = prevHorizontal[x];
-                    bool isGrounded = prev != "-1";
+                    string below = belowHorizontal[x];
+                    bool isGrounded = below != "-1";
                     Vector2f position = new(TILESIZE * x + Bounds.LeftBound, TILESIZE * y + Bounds.UpperBound);
                     LevelLayer.Add(
                         new Tile(Convert.ToInt32(levelHorizontal[x]), position, TILESIZE, tileSetWidth, isGrounded,

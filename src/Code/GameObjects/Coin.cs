@@ -19,7 +19,7 @@ namespace mmp1
         const int MOVE_SPEED = 100;                 //speed at which the coin should spawn above its originating tile
 
         /// <summary>
-        /// Overrides update to coll animae as well
+        /// Overrides update to call animate as well
         /// </summary>
         /// <param name="deltaTime">time passed since last frame in seconds</param>
         public override void Update(float deltaTime)
